@@ -87,9 +87,9 @@ namespace Shell.NET.Which
                 return;
             }
 
-            foreach (string partition in path.Split(Path.PathSeparator)) {
+            foreach (string dir in path.Split(Path.PathSeparator)) {
 
-                if (IsValid(partition, name)) {
+                if (IsValid(dir, name)) {
 
                     if (! m_optListAll) { 
                         break;
