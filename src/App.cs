@@ -110,7 +110,7 @@ namespace Shell.NET.Which
             foreach (string suff in versions) {
                 // Once a suffix matches, found stays true, so with --listall every remaining
                 // suffix is still tried and each hit printed.
-                found = CheckProgram(prgmname, suff) ? true : found;
+                found = CheckProgram(prgmname, suff) || found;
 
                 if (found && ! m_optListAll) {
                     return true;
